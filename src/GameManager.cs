@@ -367,11 +367,6 @@ public class GameManager : MonoBehaviour {
 			// Racing is only scored once every checkpoint has been removed from CheckpointList.
 			if(CheckpointList.Count == 0)
 			{
-				// XP is saved before it is increased below, so the award in this branch stays out
-				// of PlayerPrefs until some later save.
-				PlayerPrefs.SetFloat("PlayerXP" ,PlayerXP);
-
-
 				// checkpointTouched starts at the number of checkpoints, and a win requires it to
 				// have reached 0.
 				if (checkpointTouched == 0)
@@ -400,6 +395,7 @@ public class GameManager : MonoBehaviour {
 					// A failed race still adds two thirds of xp_points.
 					PlayerXP = PlayerXP + ((xp_points / 3) * 2);
 				}
+				PlayerPrefs.SetFloat("PlayerXP" ,PlayerXP);
 
 				this.imgObjective2.sprite = spr_done;
 

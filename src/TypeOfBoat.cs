@@ -1,0 +1,8 @@
+public enum TypeOfBoat
+{
+	FerryShip,
+	CargoShip,
+	RacingBoat,
+	RescueBoat,
+	Roaming
+}
