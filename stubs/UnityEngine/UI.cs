@@ -35,8 +35,9 @@ namespace UnityEngine.UI
 
     public class Image : Behaviour
     {
+        float fill = 1;
         public Sprite sprite;
-        public float fillAmount = 1;
+        public float fillAmount { get { return fill; } set { fill = Mathf.Clamp01(value); } }
     }
 
     public class Slider : Behaviour
