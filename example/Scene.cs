@@ -220,7 +220,7 @@ public static class Scene
 
         // Last child: the third-person rig, off until ChangeCam.
         GameObject rig = Obj("TPSRig", ship.transform, Vector3.zero);
-        GameObject tps = Obj("TPSCamera", rig.transform, new Vector3(0, 8, -15));
+        GameObject tps = Obj("TPSCamera", rig.transform, Vector3.zero);
         tps.AddComponent<Camera>();
         SmoothLookAt look = tps.AddComponent<SmoothLookAt>();
         look.target = ship.transform;
