@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Escape, Space, Return, UpArrow, DownArrow, LeftArrow, RightArrow,
+        None, Escape,
         A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
     }
 
