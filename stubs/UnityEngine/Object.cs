@@ -160,10 +160,7 @@ namespace UnityEngine
 
         static GameObject FindFirst(Predicate<GameObject> match)
         {
-            foreach (GameObject g in Engine.objects)
-                if (!g.destroyed && g.activeInHierarchy && match(g))
-                    return g;
-            return null;
+            return Engine.ActiveObjects().Find(match);
         }
 
         public static GameObject Find(string name) { return FindFirst(g => g.name == name); }

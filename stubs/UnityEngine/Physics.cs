@@ -45,8 +45,8 @@ namespace UnityEngine
         static List<T> Active<T>() where T : Component
         {
             var list = new List<T>();
-            foreach (GameObject g in Engine.objects.ToArray())
-                if (!g.destroyed && g.activeInHierarchy && g.GetComponent<T>() is T c)
+            foreach (GameObject g in Engine.ActiveObjects())
+                if (g.GetComponent<T>() is T c)
                     list.Add(c);
             return list;
         }
@@ -132,8 +132,8 @@ namespace UnityEngine
         {
             get
             {
-                foreach (GameObject g in Engine.objects.ToArray())
-                    if (!g.destroyed && g.activeInHierarchy && g.tag == "MainCamera" && g.GetComponent<Camera>() is Camera c && c.enabled)
+                foreach (GameObject g in Engine.ActiveObjects())
+                    if (g.tag == "MainCamera" && g.GetComponent<Camera>() is Camera c && c.enabled)
                         return c;
                 return null;
             }
