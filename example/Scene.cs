@@ -161,8 +161,8 @@ public static class Scene
         gm.imgObjective2 = Img("Tick2", over, "notdone");
         gm.imgObjective3 = Img("Tick3", over, "notdone");
         gm.resume = Btn("Resume", over, gm.ButtonResume).gameObject;
-        Btn("Retry", over, gm.ButtonRetry);
-        Btn("Home", over, gm.ButtonHome);
+        Btn("Retry", over, gm.ButtonRetry).onClick.AddListener(gm.Buttonretry);
+        Btn("Home", over, gm.ButtonHome).onClick.AddListener(gm.Buttonretry);
         gm.btn_GameoverClose = Btn("Close", over, () => gm.ButtonBack(3)).gameObject;
         over.SetActive(false);
         gm.PanalGameOver = over;

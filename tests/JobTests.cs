@@ -26,6 +26,7 @@ public class JobTests : GameTest
         Assert.True(Game.PanelHome.activeSelf);
         Assert.False(Game.PanelHUD.activeSelf);
         Assert.True(Game.CameraUI.activeSelf);
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -157,6 +158,7 @@ public class JobTests : GameTest
         Assert.NotSame(before, Game);
         Assert.True(Game.PanelHome.activeSelf);
         Assert.Null(GameObject.FindGameObjectWithTag("Player"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
