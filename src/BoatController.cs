@@ -238,7 +238,8 @@ public class BoatController : MonoBehaviour
     {
         if (other.gameObject.tag == "Destination")
         {
-            // Leaving the zone before stopping cancels the pending arrival.
+            // Leaving the zone before stopping cancels the pending arrival and its damage immunity.
+            GameManager.instance.isnihealth = false;
             Dest = false;
         }
     }

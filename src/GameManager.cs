@@ -203,7 +203,7 @@ public class GameManager : MonoBehaviour {
 
 				PlayerXP = PlayerXP + ((xp_points / 3) * 2);
 				PlayerPrefs.SetFloat("PlayerXP" ,PlayerXP);
-				Stars = 3;
+				Stars = 2;
 
 				Audio_Controller.instance.LEVELFINISH ();
 
@@ -294,7 +294,7 @@ public class GameManager : MonoBehaviour {
 			} else if (this.RepPoint != 0 && this.Health == 100) {
 
 
-				// Unlike the ferry branch, the cargo ship gives 2 stars when rep points remain but
+				// As in the ferry branch, the cargo ship gives 2 stars when rep points remain but
 				// no damage was taken.
 				PlayerXP = PlayerXP + ((xp_points / 3) * 2);
 				PlayerPrefs.SetFloat("PlayerXP" ,PlayerXP);
@@ -528,10 +528,9 @@ public class GameManager : MonoBehaviour {
 			Steering.SetActive (false);
 			this.SpeedController.SetActive (false);
 			this.buttonChangeCam.SetActive (false);
-			// This lookup needs the destroyed rig to be gone and the new ship's rig to exist.
-			// Unity's Destroy only takes effect at the end of the frame, so Find may still return
-			// the old one.
-			this.TPSCam = GameObject.Find("CamParent").gameObject;
+			// The rig is looked up under the new ship, since Unity's Destroy only takes effect at the
+			// end of the frame and a scene-wide Find may still return the old one.
+			this.TPSCam = ship.transform.Find("CamParent").gameObject;
 			this.ActiveCamera = TPSCam.transform.GetChild(0).GetComponent<Camera> ();
 		} 
 		else 
@@ -581,7 +580,8 @@ public class GameManager : MonoBehaviour {
 			Steering.SetActive (false);
 			this.SpeedController.SetActive (false);
 			this.buttonChangeCam.SetActive (false);
-			this.TPSCam = GameObject.Find("CamParent").gameObject;
+			this.TPSCam = ship.transform.Find("CamParent").gameObject;
+			this.ActiveCamera = TPSCam.transform.GetChild(0).GetComponent<Camera> ();
 		}
 		else
 		{
@@ -609,10 +609,11 @@ public class GameManager : MonoBehaviour {
 
 	/// <summary>
 	/// Loads the level's objectives, restarts the timer at normal time scale and resets Health to
-	/// 100. It then shows only the objective group for this level.
+	/// 100 and the damage immunity. It then shows only the objective group for this level.
 	/// </summary>
 	void MissionObjectives(TypeOfBoat type, int selelctedlevel)
 	{
+		isnihealth = false;
 		switch(type)
 		{
 		case TypeOfBoat.FerryShip: 

@@ -69,9 +69,10 @@ public class ShipSelectionScript : MonoBehaviour {
                 btnNext.SetActive(false);
                 btnPrv.SetActive(false);
                 break;
-            // Roaming leaves ShipID unchanged and shows all ships; -2475 is the leftmost stop for
+            // Roaming starts at the first ship and shows all ships; -2475 is the leftmost stop for
             // paging through them.
             case TypeOfBoat.Roaming:
+                GameManager.instance.ShipID = 0;
                 RightBound = 0;
                 LeftBound = -2475;
                 for (int i = 0; i < ShipButtons.Length; i++)

@@ -201,10 +201,15 @@ public class SteeringController : MonoBehaviour
                     break;
                 #endregion
                 #region EndedPhase
+                case TouchPhase.Canceled:
                 case TouchPhase.Ended:
                         {
-                            // Any finger lifting resets both steering levers to 45 degrees, even
-                            // if it was the throttle finger.
+                            // Any finger lifting, or a cancelled touch, resets both steering levers
+                            // to 45 degrees, even if it was the throttle finger.
+                            if (SpeedID == Input.GetTouch(i).fingerId)
+                            {
+                                SpeedCtrl = false;
+                            }
                             LeftCtrl = RightCtrl = false;
                             LeftID = RightID = leftValue = rightValue = 0;
                             Quaternion Rot = new Quaternion();

@@ -53,6 +53,8 @@ public class JobTests : GameTest
         Assert.Equal(2, Game.ShipID);
         Run("click Prev", "click Ship1");
         Assert.Equal("FerryB(Clone)", Game.PlayerBoat.name);
+        Run("click Pause", "click Home", "click Roaming");
+        Assert.Equal(0, Game.ShipID);
     }
 
     [Fact]
@@ -122,6 +124,14 @@ public class JobTests : GameTest
         Assert.Null(GameObject.Find("FerryC(Clone)"));
         Assert.False(Game.SpeedController.activeInHierarchy);
         Assert.False(Game.buttonChangeCam.activeInHierarchy);
+
+        // The old rig lasts to the frame's end: each new rig is the new ship's own.
+        Run("click Pause", "click Home", "click Roaming", "click Ship5");
+        Assert.Same(Game.PlayerBoat.transform, Game.TPSCam.transform.parent);
+        Run("click Pause", "click Home");
+        StartMission(4, 6);
+        Assert.Same(Game.PlayerBoat.transform, Game.TPSCam.transform.parent);
+        Assert.Same(Game.TPSCam.transform.GetChild(0).GetComponent<Camera>(), Game.ActiveCamera);
     }
 
     [Fact]
@@ -167,6 +177,10 @@ public class JobTests : GameTest
         StartMission(1, 0);
         Run("touch 0 Began 391 204", "touch 0 Moved 300 204", "touch 1 Began 640 204", "touch 1 Moved 640 260");
         Assert.Equal(1, SteeringController.instance.leftValue);
+        Assert.Equal(1, SteeringController.instance.Speed);
+        // A throttle touch lifted short of a gear step leaves no hold on its finger.
+        Run("touch 1 Ended 640 260", "touch 1 Began 640 204", "touch 1 Moved 640 210", "touch 1 Ended 640 210",
+            "touch 1 Began 100 100", "touch 1 Moved 100 160");
         Assert.Equal(1, SteeringController.instance.Speed);
 
         Run("click ChangeCam");

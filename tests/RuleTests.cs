@@ -8,7 +8,7 @@ using Xunit;
 public class RuleTests : GameTest
 {
     [Theory]
-    [InlineData(TypeOfBoat.FerryShip, 1, 100, 3, 60, "notdone", "done")]
+    [InlineData(TypeOfBoat.FerryShip, 1, 100, 2, 60, "notdone", "done")]
     [InlineData(TypeOfBoat.CargoShip, 1, 100, 2, 60, "notdone", "done")]
     [InlineData(TypeOfBoat.FerryShip, 1, 67, 1, 30, "notdone", "notdone")]
     [InlineData(TypeOfBoat.CargoShip, 0, 34, 1, 30, "notdone", "notdone")]
@@ -67,6 +67,25 @@ public class RuleTests : GameTest
         Assert.True(Game.PanalGameOver.activeSelf);
         Assert.Equal("failed", Status);
         Assert.False(Game.enabled);
+    }
+
+    [Fact]
+    public void HarbourImmunityEndsWithTheLevelAndOnLeavingTheHarbour()
+    {
+        StartMission(1, 0);
+        SailToHarbour();
+        Run("click Home");
+        StartMission(1, 0);
+        Run("slide Throttle 1", "drag Wheel -30", "wait 4");
+        Assert.Equal(67, Game.Health);
+
+        Run("release Wheel", "wait 1", "click Pause", "click Home");
+        StartMission(1, 0);
+        Run("slide Throttle 1", "wait 16");
+        Transform ship = Game.PlayerBoat.transform;
+        GameObject.Find("Obstacle").transform.position = ship.position + ship.forward * 10;
+        Run("wait 2");
+        Assert.Equal(67, Game.Health);
     }
 
     [Fact]
